@@ -12,8 +12,6 @@ using BELVOVEX.Services;
 using BELVOVEX.Model;
 using BELVOVEX.View;
 using BELVOVEX.View.Main;
-using BELVOVEX.View.Member;
-using BELVOVEX.View.Control;
 
 namespace BELVOVEX
 {

@@ -3,7 +3,6 @@ using Android.App;
 using Android.Content;
 using Android.Net;
 using Android.OS;
-using Plugin.CurrentActivity;
 using Android.Support.V4.App;
 using BELVOVEX.Droid.Services;
 

@@ -10,7 +10,6 @@ using System.Net.NetworkInformation;
 using Java.Util;
 using BELVOVEX.Droid.Override;
 using Android.Media;
-using ES.WSJson;
 using Android.Views;
 using Java.Lang.Ref;
 

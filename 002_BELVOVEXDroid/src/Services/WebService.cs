@@ -5,7 +5,7 @@ using Xamarin.Forms;
 using BELVOVEX.Droid.Services;
 using BELVOVEX.Droid.WSJsonES;
 using BELVOVEX.Services;
-using ES.Model;
+using BELVOVEX.Model;
 using BELVOVEX.Common;
 
 [assembly: Dependency(typeof(WebService))]

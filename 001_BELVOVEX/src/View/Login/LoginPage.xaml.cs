@@ -66,12 +66,12 @@ namespace BELVOVEX.View.Login
             entryPopup.Show(); 
         }
 
-        void OnImageTapped(object sender, TappedEventArgs e)
+        void OnImageTapped(object sender, System.EventArgs e)
         {
 
             // The value comes from CommandParameter in the XAML, so it must match "Facebook"
             // exactly.
-            if (e.Parameter.ToString() == "Facebook")
+            if (((TappedEventArgs)e).Parameter.ToString() == "Facebook")
             {
                 // Offline, only a long toast is shown and no page is pushed.
                 if (App.IsNetworkAvailable)
@@ -91,7 +91,7 @@ namespace BELVOVEX.View.Login
             }
             // No element in this page passes "Google", so this branch runs only if such a
             // parameter is added.
-            if (e.Parameter.ToString() == "Google")
+            if (((TappedEventArgs)e).Parameter.ToString() == "Google")
             {
                 // This replaces the root page rather than pushing one, so back cannot return to
                 // login.

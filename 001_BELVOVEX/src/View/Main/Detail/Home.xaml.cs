@@ -2,8 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BELVOVEX.Common;
-using ES.Model;
-using ES.ViewModel;
+using BELVOVEX.Model;
+using BELVOVEX.ViewModel;
 using Plugin.Share;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -65,11 +65,11 @@ namespace BELVOVEX.View.Main.Detail
             });
         }
 
-        private void Label_OnTapped(object sender, TappedEventArgs e)
+        private void Label_OnTapped(object sender, EventArgs e)
         {
             if (App.IsNetworkAvailable)
             {
-                ProductData data = (ProductData)e.Parameter;
+                ProductData data = (ProductData)((TappedEventArgs)e).Parameter;
                 if (data.ProductDescription != "")
                 {
                     Navigation.PushAsync(new ProductDescription("Description*" + data.ProductID));
@@ -81,33 +81,33 @@ namespace BELVOVEX.View.Main.Detail
             }
         }
 
-        private void Product_OnTapped(object sender, TappedEventArgs e)
+        private void Product_OnTapped(object sender, EventArgs e)
         {
-            ProductData data = (ProductData)e.Parameter;
+            ProductData data = (ProductData)((TappedEventArgs)e).Parameter;
             Navigation.PushAsync(new ProductDescription("Image*" + data.ProductImage));
         }
 
-        private void ButtonPhone_OnTapped(object sender, TappedEventArgs e)
+        private void ButtonPhone_OnTapped(object sender, EventArgs e)
         {
-            ProductData data = (ProductData)e.Parameter;
+            ProductData data = (ProductData)((TappedEventArgs)e).Parameter;
             ShowApplication("Phone", data);
         }
 
-        private void ButtonMap_OnTapped(object sender, TappedEventArgs e)
+        private void ButtonMap_OnTapped(object sender, EventArgs e)
         {
-            ProductData data = (ProductData)e.Parameter;
+            ProductData data = (ProductData)((TappedEventArgs)e).Parameter;
             ShowApplication("Address", data);
         }
 
-        private void ButtonWebsite_OnTapped(object sender, TappedEventArgs e)
+        private void ButtonWebsite_OnTapped(object sender, EventArgs e)
         {
-            ProductData data = (ProductData)e.Parameter;
+            ProductData data = (ProductData)((TappedEventArgs)e).Parameter;
             ShowApplication("Web", data);
         }
 
-        private void ButtonShare_OnTapped(object sender, TappedEventArgs e)
+        private void ButtonShare_OnTapped(object sender, EventArgs e)
         {
-            ProductData data = (ProductData)e.Parameter;
+            ProductData data = (ProductData)((TappedEventArgs)e).Parameter;
             ShowApplication("Share", data);
         }
 
@@ -255,7 +255,7 @@ namespace BELVOVEX.View.Main.Detail
             AnimatePanel();
         }
 
-        void CategoryChange(System.Object sender, Xamarin.Forms.SelectedItemChangedEventArgs e)
+        void CategoryChange(System.Object sender, System.EventArgs e)
         {
             AnimatePanel();
         }

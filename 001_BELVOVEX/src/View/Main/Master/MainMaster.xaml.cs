@@ -1,5 +1,5 @@
 using BELVOVEX.Common;
-using ES.Model;
+using BELVOVEX.Model;
 using BELVOVEX.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -72,7 +72,7 @@ namespace BELVOVEX.View.Main.Master
             }
         }
 
-        void UserProfile_OnTapped(object sender, TappedEventArgs e)
+        void UserProfile_OnTapped(object sender, System.EventArgs e)
         {
             string name = "User Profile";
             idm.closeMasterMenu();
