@@ -90,6 +90,8 @@ namespace BELVOVEX.Droid.Override
 
 
 
+    [BroadcastReceiver(Exported = true)]
+    [IntentFilter(new[] { "com.android.vending.INSTALL_REFERRER" })]
     public class InstallReferrerReceiver : BroadcastReceiver
     {
         public override void OnReceive(Context context, Intent intent)

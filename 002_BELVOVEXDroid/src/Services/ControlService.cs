@@ -64,6 +64,12 @@ namespace BELVOVEX.Droid.Services
             return activityContext.PickImageTaskCompletionSource.Task;
         }
 
+        public void CopyText(string text)
+        {
+            var clipboard = (ClipboardManager)context.GetSystemService(Context.ClipboardService);
+            clipboard.PrimaryClip = ClipData.NewPlainText("text", text);
+        }
+
         public void ShareLink(string url)
         {
             var uri = Android.Net.Uri.Parse(url);
