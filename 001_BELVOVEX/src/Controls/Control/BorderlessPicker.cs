@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace BELVOVEX.Controls.Control
+{
+    /// <summary>
+    /// A Picker of the sign-up form; a platform renderer may draw it without a border.
+    /// </summary>
+    public class BorderlessPicker : Picker
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BELVOVEX.Model
+{
+    /// <summary>
+    /// One entry of a FilterGroup.
+    /// </summary>
+    public class FilterData
+    {
+    }
+}
