@@ -26,6 +26,12 @@ namespace PhoneStandIn
             public string ButtonList => string.Join(" ", Buttons.Select(b => "[" + b + "]"));
         }
 
+        // A command that names nothing on the screen, or misses its arguments: the app goes on.
+        public class TypingError : Exception
+        {
+            public TypingError(string message) : base(message) { }
+        }
+
         class Timer
         {
             public long Due, Order;
@@ -53,6 +59,10 @@ namespace PhoneStandIn
             { Context.LocationService, new LocationManager() },
         };
         static readonly HttpClient http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { Timeout = TimeSpan.FromSeconds(5) };
+        static readonly Dictionary<string, int> arguments = new Dictionary<string, int>
+        {
+            { "type", 1 }, { "tap", 1 }, { "pick", 2 }, { "answer", 1 }, { "gps", 2 }, { "wait", 1 },
+        };
         static int mainThreadId;
         static long order;
         static bool subscribed;
@@ -150,6 +160,11 @@ namespace PhoneStandIn
             var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return;
             string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : "";
+            if (arguments.TryGetValue(words[0], out var count) && words.Length <= count)
+            {
+                Show("missing arguments: " + line);
+                return;
+            }
             Run(() =>
             {
                 switch (words[0])
@@ -218,6 +233,10 @@ namespace PhoneStandIn
                 action();
                 Settle();
                 if (!Finished) Screen.Print(app?.MainPage);
+            }
+            catch (TypingError e)
+            {
+                Show(e.Message);
             }
             catch (Exception e)
             {

@@ -123,7 +123,7 @@ namespace PhoneStandIn
             string title = null;
             var shown = Describe(Current(Application.Current.MainPage, ref title))
                 .FirstOrDefault(s => (row == 0 || s.Row == row) && Matches(s, target));
-            if (shown == null) throw new ArgumentException("nothing named " + target + " on the screen");
+            if (shown == null) throw new Phone.TypingError("nothing named " + target + " on the screen");
             return shown;
         }
 
