@@ -186,7 +186,7 @@ namespace Android.Content
         public ContentResolver ContentResolver { get; } = new ContentResolver();
         public Java.IO.File FilesDir => new Java.IO.File(Phone.FilesDir);
         public object GetSystemService(string name) => Phone.GetSystemService(name);
-        public void StartActivity(Intent intent) => Phone.StartActivity(intent, -1);
+        public void StartActivity(Intent intent) => Phone.StartActivity(intent);
     }
 
     public class ContentResolver
@@ -269,7 +269,6 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class BroadcastReceiverAttribute : Attribute
     {
-        public bool Enabled { get; set; }
         public bool Exported { get; set; }
     }
 
@@ -301,13 +300,11 @@ namespace Android.App
             OnCreate(null);
         }
 
-        internal void Result(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
-
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
 
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 
-        public void StartActivityForResult(Intent intent, int requestCode) => Phone.StartActivity(intent, requestCode);
+        public void StartActivityForResult(Intent intent, int requestCode) => Phone.StartActivity(intent);
     }
 
     public class DialogClickEventArgs : EventArgs { }
@@ -360,7 +357,7 @@ namespace Android.App
             if (broadcast)
                 ((BroadcastReceiver)Activator.CreateInstance(Intent.Component)).OnReceive(Application.Context, Intent);
             else
-                Phone.StartActivity(Intent, -1);
+                Phone.StartActivity(Intent);
         }
     }
 

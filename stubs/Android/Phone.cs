@@ -94,10 +94,10 @@ namespace PhoneStandIn
             LauncherActivity = appAssembly.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             var intent = new Intent(Android.App.Application.Context, LauncherActivity).SetAction(link == null ? "android.intent.action.MAIN" : Intent.ActionView);
             if (link != null) intent.SetData(Android.Net.Uri.Parse(link));
-            Run(() => StartActivity(intent, -1));
+            Run(() => StartActivity(intent));
         }
 
-        internal static void StartActivity(Intent intent, int requestCode)
+        internal static void StartActivity(Intent intent)
         {
             if (intent.Component != null && typeof(Activity).IsAssignableFrom(intent.Component))
             {
