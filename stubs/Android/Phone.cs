@@ -174,7 +174,10 @@ namespace PhoneStandIn
                     case "pick": Screen.Pick(words[1], int.Parse(words[2])); break;
                     case "scroll": Screen.Scroll(); break;
                     case "refresh": Screen.Find<ListView>().BeginRefresh(); break;
-                    case "menu": ((MasterDetailPage)app.MainPage).IsPresented = true; break;
+                    case "menu":
+                        if (!(app.MainPage is MasterDetailPage main)) throw new TypingError("no side menu on this page");
+                        main.IsPresented = true;
+                        break;
                     case "back":
                         if (!app.MainPage.SendBackButtonPressed())
                         {
@@ -184,7 +187,7 @@ namespace PhoneStandIn
                         break;
                     case "answer": Answer(words[1], words.Length > 2 ? rest.Substring(words[1].Length).Trim() : null); break;
                     case "notification":
-                        var tap = Notifications.Last();
+                        var tap = Notifications.LastOrDefault() ?? throw new TypingError("no notification");
                         Notifications.Remove(tap);
                         tap();
                         break;

@@ -52,17 +52,17 @@ namespace PhoneStandIn
             }
         }
 
-        internal static IEnumerable<Element> Shown(Page root)
+        static List<Spot> OnScreen(Page root)
         {
             string title = null;
-            return Describe(Current(root, ref title)).Select(s => s.Element);
+            return Describe(Current(root, ref title));
         }
 
-        internal static T Find<T>() where T : Element
-        {
-            string title = null;
-            return Describe(Current(Application.Current.MainPage, ref title)).Select(s => s.Element).OfType<T>().First();
-        }
+        internal static IEnumerable<Element> Shown(Page root) => OnScreen(root).Select(s => s.Element);
+
+        internal static T Find<T>() where T : Element =>
+            Shown(Application.Current.MainPage).OfType<T>().FirstOrDefault()
+            ?? throw new Phone.TypingError("no " + typeof(T).Name + " on the screen");
 
         static List<Spot> Describe(Page page)
         {
@@ -120,8 +120,7 @@ namespace PhoneStandIn
 
         static Spot Target(string target, int row = 0)
         {
-            string title = null;
-            var shown = Describe(Current(Application.Current.MainPage, ref title))
+            var shown = OnScreen(Application.Current.MainPage)
                 .FirstOrDefault(s => (row == 0 || s.Row == row) && Matches(s, target));
             if (shown == null) throw new Phone.TypingError("nothing named " + target + " on the screen");
             return shown;
