@@ -1,8 +1,9 @@
 // Stand-in for the remote WSAcct SOAP service and its generated client: it does the server's
 // work in process over a data file, the DataSet XML named by the setting WSACCT_DATA (default:
-// wsacct.xml beside the running assembly). Only the calls that WebService makes are here. New
-// members live in memory in this instance for this run. A data file that cannot be read makes
-// every call throw, as an unreachable server does.
+// wsacct.xml beside the running assembly). Only the calls that WebService makes are here. A new
+// member is written to that data file, so later instances and later starts know the member (the
+// tracked stubs/WSAcct/wsacct.xml is only copied there by the build, never written). A data file
+// that cannot be read makes every call throw, as an unreachable server does.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -101,6 +102,7 @@ namespace BELVOVEX.Droid.WSJsonES
             row["AgeId"] = ageID.ToString();
             row["LocationId"] = locationID.ToString();
             members.Rows.Add(row);
+            data.WriteXml(dataPath);
             return true;
         }
 

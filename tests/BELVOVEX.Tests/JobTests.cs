@@ -64,7 +64,8 @@ namespace BELVOVEX.Tests
         [Fact]
         public void SignUpChecksEachFieldThenCreatesTheAccount()
         {
-            var output = Screens(new Phone().Run("tap Create New Account\ntap Register\n"
+            var phone = new Phone();
+            var output = Screens(phone.Run("tap Create New Account\ntap Register\n"
                 + "type entryEmail not-an-email\ntap Register\n"
                 + "type entryEmail nia@example.com\ntype FirstName Nia\ntap Register\n"
                 + "type LastName Lee\ntap Register\n"
@@ -81,6 +82,9 @@ namespace BELVOVEX.Tests
             Assert.Contains("alert: Email existed", output[15]);
             InOrder(output[18], "alert: Signup successfully", "== LoginPage");
             Assert.StartsWith("tap Login\n== Home", output[21]);
+            var again = new Phone { Data = phone.Data };
+            InOrder(again.Run("type entryEmail nia@example.com\ntype entryPassword pass1\ntap Login\nwait 2\nmenu"),
+                "== Home", "http://shop.example/images/Products/sunrise-bread.jpg", "Nia Lee");
         }
 
         [Fact]
@@ -92,8 +96,9 @@ namespace BELVOVEX.Tests
             try
             {
                 var phone = new Phone { FacebookUrl = "http://127.0.0.1:" + port };
-                InOrder(phone.Run("tap facebook.png\nmenu\ntap Logout\nanswer OK\ntap Forgot Password?\nanswer OK new.fb@example.com"),
-                    "web: http://127.0.0.1:" + port + "/oauth/authorize", "== Home", "Fiona Book", "alert: Facebook email");
+                InOrder(phone.Run("tap facebook.png\nmenu"), "web: http://127.0.0.1:" + port + "/oauth/authorize", "== Home", "Fiona Book");
+                InOrder(phone.Run("menu\ntap Logout\nanswer OK\ntap Forgot Password?\nanswer OK new.fb@example.com"),
+                    "== Home", "Fiona Book", "alert: Facebook email");
                 var registered = new Phone { FacebookUrl = "http://127.0.0.1:" + (port + 1) };
                 InOrder(registered.Run("tap facebook.png\nmenu"), "== Home", "Sam Fox");
 

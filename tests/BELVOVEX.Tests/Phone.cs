@@ -13,8 +13,14 @@ namespace BELVOVEX.Tests
     {
         public string Files { get; } = Directory.CreateTempSubdirectory("belvovex-").FullName;
 
-        /// <summary>WSACCT_DATA; null runs on the shipped wsacct.xml.</summary>
+        /// <summary>WSACCT_DATA; by default this phone's own copy of the shipped wsacct.xml.</summary>
         public string Data { get; set; }
+
+        public Phone()
+        {
+            Data = Path.Combine(Files, "wsacct.xml");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "wsacct.xml"), Data);
+        }
 
         /// <summary>FACEBOOK_URL; by default a port of this machine where nothing answers.</summary>
         public string FacebookUrl { get; set; } = "http://127.0.0.1:9";
@@ -24,7 +30,7 @@ namespace BELVOVEX.Tests
             var info = Info("Device.dll", link ?? "");
             info.Environment["ANDROID_FILES"] = Files;
             info.Environment["FACEBOOK_URL"] = FacebookUrl;
-            if (Data != null) info.Environment["WSACCT_DATA"] = Data;
+            info.Environment["WSACCT_DATA"] = Data;
             using (var process = Process.Start(info))
             {
                 var output = process.StandardOutput.ReadToEndAsync();

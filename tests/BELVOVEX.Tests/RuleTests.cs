@@ -11,6 +11,13 @@ namespace BELVOVEX.Tests
 {
     public class RuleTests
     {
+        public RuleTests()
+        {
+            string data = Path.Combine(Directory.CreateTempSubdirectory("belvovex-").FullName, "wsacct.xml");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "wsacct.xml"), data);
+            Environment.SetEnvironmentVariable("WSACCT_DATA", data);
+        }
+
         static int[] Page(WebService ws, int lastID, int category, int state, bool filter)
         {
             ws.GetProduct(lastID, category, state, filter);
