@@ -18,8 +18,15 @@ namespace BELVOVEX.Tests
 
         public Phone()
         {
-            Data = Path.Combine(Files, "wsacct.xml");
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "wsacct.xml"), Data);
+            Data = CopyOfShippedData(Files);
+        }
+
+        /// <summary>Copies the shipped wsacct.xml into folder, so that new members are written there.</summary>
+        public static string CopyOfShippedData(string folder)
+        {
+            string data = Path.Combine(folder, "wsacct.xml");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "wsacct.xml"), data);
+            return data;
         }
 
         /// <summary>FACEBOOK_URL; by default a port of this machine where nothing answers.</summary>

@@ -13,9 +13,7 @@ namespace BELVOVEX.Tests
     {
         public RuleTests()
         {
-            string data = Path.Combine(Directory.CreateTempSubdirectory("belvovex-").FullName, "wsacct.xml");
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "wsacct.xml"), data);
-            Environment.SetEnvironmentVariable("WSACCT_DATA", data);
+            Environment.SetEnvironmentVariable("WSACCT_DATA", Phone.CopyOfShippedData(Directory.CreateTempSubdirectory("belvovex-").FullName));
         }
 
         static int[] Page(WebService ws, int lastID, int category, int state, bool filter)
