@@ -174,7 +174,8 @@ namespace BELVOVEX.Tests
         public void SideMenuShowsTheMemberAndOpensEachEntry()
         {
             var output = Screens(new Phone().Run(LogIn + "menu\ntap News\nback\nmenu\ntap pedit.png\nback\n"
-                + "wait 2\ntap http://shop.example/images/Products/sunrise-bread.jpg\nback\nmenu\nback"));
+                + "wait 2\ntap http://shop.example/images/Products/sunrise-bread.jpg\nback\nmenu\nback\n"
+                + "menu\ntap News\nmenu\nback\nmenu\ntap Home"));
             InOrder(output[4], "== ES", "(image http://shop.example/images/Members/mia.png)", "Mia Tan", "member@example.com",
                 "row 1: (image home.png) | Home", "row 2: (image news.png) | News", "row 4: (image logout.png) | Logout", "Version:", "17.7.28");
             InOrder(output[5], "web: http://promo.example/news.aspx", "== News");
@@ -185,6 +186,8 @@ namespace BELVOVEX.Tests
             Assert.Contains("row 1:", output[12]);
             Assert.StartsWith("menu\n== ES", output[13]);
             Assert.StartsWith("back\n== Home", output[14]);
+            Assert.StartsWith("back\n== News", output[18]);
+            Assert.StartsWith("tap Home\n== Home", output[20]);
         }
 
         [Fact]

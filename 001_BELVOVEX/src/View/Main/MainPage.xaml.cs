@@ -91,8 +91,9 @@ namespace BELVOVEX.View.Main
             bool response = false;
             if (this.IsPresented)
             {
+                // Only the menu closes; the page shown keeps its menu selection.
                 closeMasterMenu();
-                response = true;
+                return true;
             }
             else if (this.Detail.Navigation.NavigationStack[0].GetType().ToString() != "BELVOVEX.View.Main.Detail.Home")
             {
@@ -110,7 +111,7 @@ namespace BELVOVEX.View.Main
                 response = false;
             }
 
-            // The menu selection is reset to Home whichever branch ran.
+            // Each branch below the menu's leaves Home shown, so the menu selection is reset to Home.
             mm.selectedItem = "Home";
             return response;
         }
