@@ -94,6 +94,12 @@ namespace BELVOVEX.Tests
             pan.SendPanCompleted(zoom, 1);
             Assert.NotEqual(anchor, (zoom.AnchorX, zoom.AnchorY));
 
+            // A pinch after the pan starts from the content's translation: the point under the fingers stays put.
+            pinch.SendPinchStarted(zoom, new Point(0.5, 0.5));
+            pinch.SendPinch(zoom, 1.2, new Point(0.5, 0.5));
+            pinch.SendPinchEnded(zoom);
+            Assert.Equal(150, (150 - content.TranslationX) / content.Scale, 6);
+
             var tap = recognizers.OfType<TapGestureRecognizer>().Single();
             tap.SendTapped(zoom);
             PhoneStandIn.Phone.Command("wait 0");

@@ -20,11 +20,15 @@ namespace BELVOVEX.Controls.Control
         double currentScale = 1;
         double startScale = 1;
         /// <summary>
-        /// Pan and pinch share these offsets: a pan start sets them from the anchor, and a pinch
-        /// end sets them from the content translation.
+        /// The content translation that a pinch end leaves, which the next pinch starts from.
         /// </summary>
         double xOffset = 0;
         double yOffset = 0;
+        /// <summary>
+        /// The offsets to the anchor that a pan start sets.
+        /// </summary>
+        double anchorXOffset = 0;
+        double anchorYOffset = 0;
 
         public PinchToZoomContainer()
         {
@@ -80,14 +84,14 @@ namespace BELVOVEX.Controls.Control
             {
                 case GestureStatus.Started:
                     // Store the X and Y offsets from the top left corner of the container to the anchor point
-                    xOffset = (1 - AnchorX) * Width;
-                    yOffset = (1 - AnchorY) * Height;
+                    anchorXOffset = (1 - AnchorX) * Width;
+                    anchorYOffset = (1 - AnchorY) * Height;
                     break;
                 case GestureStatus.Running:
 
                     // Adjust the anchor point based on the amount panned and the size of the container
-                    AnchorX = Clamp(1 - (xOffset + e.TotalX) / Width, 0, 1);
-                    AnchorY = Clamp(1 - (yOffset + e.TotalY) / Height, 0, 1);
+                    AnchorX = Clamp(1 - (anchorXOffset + e.TotalX) / Width, 0, 1);
+                    AnchorY = Clamp(1 - (anchorYOffset + e.TotalY) / Height, 0, 1);
 
                     break;
             }
