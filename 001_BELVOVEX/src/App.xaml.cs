@@ -36,7 +36,7 @@ namespace BELVOVEX
 
         public static List<ProductData> Products { get; set; }
 
-        public static ObservableCollection<FilterGroup> filterCategories { get; set; }
+        public static ObservableCollection<FilterGroup> filterCategories { get; set; } = new ObservableCollection<FilterGroup>();
 
 
 

@@ -30,6 +30,7 @@ namespace BELVOVEX.View.Main.Detail
             // The same collection instance as App.filterCategories, so toggling Expanded here also
             // changes it app-wide.
             _allGroups = App.filterCategories;
+            UpdateListContent();
 
             CategoryPicker.ItemsSource = App.ProductCategories.Select(o => o.NAME).ToList();
             CategoryPicker.SelectedIndex = 0;
