@@ -118,5 +118,16 @@ namespace BELVOVEX.Tests
             PhoneStandIn.Phone.Command("gps 3.15 101.7");
             Assert.Equal((3.15, 101.7), (App.latitude, App.longitude));
         }
+
+        [Fact]
+        public void AMessageNotificationIsShown()
+        {
+            var shown = new StringWriter();
+            PhoneStandIn.Phone.Out = shown;
+            Environment.SetEnvironmentVariable("ANDROID_FILES", Directory.CreateTempSubdirectory("belvovex-").FullName);
+            PhoneStandIn.Phone.Start(typeof(BELVOVEX.Droid.MainActivity).Assembly, null);
+            ((ControlService)App.controlService).CallNotification("Doors open at nine");
+            Assert.Contains("notification: ES news | Doors open at nine", shown.ToString());
+        }
     }
 }

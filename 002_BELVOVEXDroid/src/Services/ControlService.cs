@@ -91,7 +91,7 @@ namespace BELVOVEX.Droid.Services
             notificationBuilder.SetDefaults(NotificationDefaults.Sound |
                                 NotificationDefaults.Vibrate);
 
-            notificationBuilder.Build();
+            Android.Support.V4.App.NotificationManagerCompat.From(context).Notify(0, notificationBuilder.Build());
         }
         
         public void CallNotification(DateTime triggerTime, string title, string message, int newsID, string productItemID)
