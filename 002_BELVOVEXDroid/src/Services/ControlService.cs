@@ -104,9 +104,9 @@ namespace BELVOVEX.Droid.Services
             notificationIntent.AddFlags(ActivityFlags.SingleTop | ActivityFlags.ClearTop);
 
             // Delay from now: a trigger 90 s ahead gives 90000 ms, and a past time gives a
-            // negative delay. The int cast limits the delay to about 24.8 days.
+            // negative delay.
             TimeSpan ts = triggerTime - DateTime.Now;
-            int miliSec = (int)ts.TotalMilliseconds;
+            long miliSec = (long)ts.TotalMilliseconds;
 
             // newsID is the request code, so each news item gets its own alarm. Scheduling the
             // same newsID again replaces the earlier alarm and its extras.
