@@ -1,6 +1,6 @@
-// Stand-in for the Android host: the Android and Java API members that 002 calls, in their own
-// namespaces. Each does its work on the phone stand-in (PhoneStandIn.Phone): what a phone would
-// show is printed there, alarms and timers run on its clock.
+// Stand-in for the Android host: the Android and Java API members that BELVOVEX.Droid calls, in
+// their own namespaces. Each does its work on the phone stand-in (PhoneStandIn.Phone): what a
+// phone would show is printed there, alarms and timers run on its clock.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +21,7 @@ namespace Java.Lang
 
 namespace Java.Lang.Ref
 {
-    // The namespace 002's usings name; nothing in it is called.
+    // The namespace BELVOVEX.Droid's usings name; nothing in it is called.
     public class WeakReference : Java.Lang.Object { }
 }
 
@@ -56,14 +56,14 @@ namespace Java.Util
 
 namespace Android.Runtime
 {
-    // The namespace 002's usings name; nothing in it is called.
+    // The namespace BELVOVEX.Droid's usings name; nothing in it is called.
     [AttributeUsage(AttributeTargets.All)]
     public sealed class PreserveAttribute : Attribute { }
 }
 
 namespace Android.Media
 {
-    // The namespace 002's usings name; nothing in it is called.
+    // The namespace BELVOVEX.Droid's usings name; nothing in it is called.
     public class RingtoneManager { }
 }
 
