@@ -67,7 +67,7 @@ namespace BELVOVEX.Tests
             Assert.Equal(new string('x', SubstringConverter.MaxLength) + "...", shorten.Convert(longText, typeof(string), null, null));
             Assert.Equal("short", shorten.Convert("short", typeof(string), null, null));
             var item = new object();
-            Assert.Same(item, new ItemVisibilityEventArgstemConverter().Convert(new ItemVisibilityEventArgs(item, 0), typeof(object), null, null));
+            Assert.Same(item, new ItemVisibilityEventArgsItemConverter().Convert(new ItemVisibilityEventArgs(item, 0), typeof(object), null, null));
         }
 
         [Fact]

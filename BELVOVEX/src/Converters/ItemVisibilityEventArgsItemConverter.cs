@@ -7,7 +7,7 @@ namespace ES.Converters
     /// <summary>
     /// Turns a ListView's ItemVisibilityEventArgs into the item that appeared.
     /// </summary>
-    public class ItemVisibilityEventArgstemConverter : IValueConverter
+    public class ItemVisibilityEventArgsItemConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
