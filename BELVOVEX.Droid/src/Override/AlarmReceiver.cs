@@ -22,14 +22,14 @@ namespace BELVOVEX.Droid.Override
 
             string imgURL = App.webService.GetProductDescription("ProductItemID", productItemID);
 
-            var intent2 = new Intent(context, typeof(NotificationPushActivity));
+            var pushIntent = new Intent(context, typeof(NotificationPushActivity));
             if (!string.IsNullOrEmpty(imgURL))
             {
-                intent2.SetData(Android.Net.Uri.Parse(imgURL + "?" + newsID));
+                pushIntent.SetData(Android.Net.Uri.Parse(imgURL + "?" + newsID));
             }
-            intent2.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
+            pushIntent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
 
-            var resultIntent = PendingIntent.GetActivity(context, 0, intent2, PendingIntentFlags.OneShot);
+            var resultIntent = PendingIntent.GetActivity(context, 0, pushIntent, PendingIntentFlags.OneShot);
 
             var notificationManager = NotificationManagerCompat.From(context);
 

@@ -22,7 +22,7 @@ namespace BELVOVEX.Services
 
         static readonly HttpClient httpClient = new HttpClient();
 
-        public WebView UnitTest()
+        public WebView LoginWebView()
         {
             var webView = new WebView
             {

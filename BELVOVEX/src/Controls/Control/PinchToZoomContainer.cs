@@ -137,19 +137,19 @@ namespace BELVOVEX.Controls.Control
                 currentScale = Math.Max(1, currentScale);
 
                 // Determine the difference between the center of the content and of the pinch gesture
-                var relativeOriginalCenter = (Content.X + xOffset) / Width;
+                var relativeContentX = (Content.X + xOffset) / Width;
                 // Converts the pinch origin's offset into content-relative units at the starting
                 // scale.
-                var relativeOriginalCenterDelta = Width / (Content.Width * startScale);
-                var relativeOriginalCenterX = (e.ScaleOrigin.X - relativeOriginalCenter) * relativeOriginalCenterDelta;
+                var widthRatio = Width / (Content.Width * startScale);
+                var originX = (e.ScaleOrigin.X - relativeContentX) * widthRatio;
 
-                var relativeOriginalCenterY = (Content.Y + yOffset) / Height;
-                var relativeOriginalCenterYDelta = Height / (Content.Height * startScale);
-                var relativeOriginalCenterYY = (e.ScaleOrigin.Y - relativeOriginalCenterY) * relativeOriginalCenterYDelta;
+                var relativeContentY = (Content.Y + yOffset) / Height;
+                var heightRatio = Height / (Content.Height * startScale);
+                var originY = (e.ScaleOrigin.Y - relativeContentY) * heightRatio;
 
                 // Translate the content based on the change in scale factor
-                var translationX = xOffset - relativeOriginalCenterX * Content.Width * (currentScale - startScale);
-                var translationY = yOffset - relativeOriginalCenterYY * Content.Height * (currentScale - startScale);
+                var translationX = xOffset - originX * Content.Width * (currentScale - startScale);
+                var translationY = yOffset - originY * Content.Height * (currentScale - startScale);
 
                 // Set limits on translation
                 Content.TranslationX = translationX.Clamp(-Content.Width * (currentScale - 1), 0);

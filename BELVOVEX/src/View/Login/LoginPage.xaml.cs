@@ -15,13 +15,13 @@ namespace BELVOVEX.View.Login
         {
             InitializeComponent();
 
-            var tapGestureRecognizer = new TapGestureRecognizer();
-            tapGestureRecognizer.Tapped += (s, e) => showForgotPassword();
-            lblForgotPassword.GestureRecognizers.Add(tapGestureRecognizer);
+            var forgotPasswordTap = new TapGestureRecognizer();
+            forgotPasswordTap.Tapped += (s, e) => showForgotPassword();
+            lblForgotPassword.GestureRecognizers.Add(forgotPasswordTap);
 
-            var tapGestureRecognizer2 = new TapGestureRecognizer();
-            tapGestureRecognizer2.Tapped += (s, e) => App.Current.MainPage.Navigation.PushAsync(new SignUpPage());
-            lblCreateNewAccount.GestureRecognizers.Add(tapGestureRecognizer2);
+            var createNewAccountTap = new TapGestureRecognizer();
+            createNewAccountTap.Tapped += (s, e) => App.Current.MainPage.Navigation.PushAsync(new SignUpPage());
+            lblCreateNewAccount.GestureRecognizers.Add(createNewAccountTap);
         }
 
         void showForgotPassword()
@@ -78,7 +78,7 @@ namespace BELVOVEX.View.Login
                 {
                     var entryPage = new ContentPage
                     {
-                        Content = new FacebookService().UnitTest(),
+                        Content = new FacebookService().LoginWebView(),
                         Title = "Login with Facebook"
                     };
 

@@ -57,8 +57,8 @@ namespace BELVOVEX.View.Main.Detail
                 {
                     // The value must contain a '*'; the text after the first one, up to any second
                     // '*', is passed on.
-                    var productParamater = App.FromNotificationProductImage.Split('*');
-                    Navigation.PushAsync(new ProductDescription("Image*" + productParamater[1]));
+                    var productParameters = App.FromNotificationProductImage.Split('*');
+                    Navigation.PushAsync(new ProductDescription("Image*" + productParameters[1]));
                 }
 
                 return false; // True = Repeat again, False = Stop the timer
@@ -162,10 +162,10 @@ namespace BELVOVEX.View.Main.Detail
         #region Filter
         private void HeaderTapped(object sender, EventArgs e)
         {
-            var index = (FilterGroup)((Button)sender).CommandParameter;
+            var tappedGroup = (FilterGroup)((Button)sender).CommandParameter;
             // The tapped group is located in _expandedGroups but toggled in _allGroups; this
             // relies on both holding the same groups in the same order.
-            _allGroups[_expandedGroups.IndexOf(index)].Expanded = !_allGroups[_expandedGroups.IndexOf(index)].Expanded;
+            _allGroups[_expandedGroups.IndexOf(tappedGroup)].Expanded = !_allGroups[_expandedGroups.IndexOf(tappedGroup)].Expanded;
             UpdateListContent();
         }
 
