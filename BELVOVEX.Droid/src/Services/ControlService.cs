@@ -85,7 +85,7 @@ namespace BELVOVEX.Droid.Services
             var notificationBuilder = new Notification.Builder(context)
                 .SetContentTitle("ES news")
                 .SetContentText(message)
-                .SetSmallIcon(2130837626)
+                .SetSmallIcon(Resource.Drawable.ES)
                 .SetContentIntent(pendingIntent);
 
             notificationBuilder.SetDefaults(NotificationDefaults.Sound |

@@ -63,10 +63,10 @@ namespace BELVOVEX.Controls.Control
         {
             // Only the container's Scale counts here; a pinch zoom on Content alone does not make
             // this branch zoom out.
-            if (Scale > 1)
+            if (Scale > MIN_SCALE)
             {
                 // If scaled in, tapping zooms back out
-                this.ScaleTo(1);
+                this.ScaleTo(MIN_SCALE);
                 this.TranslateTo(0, 0);
             }
             else
@@ -134,7 +134,7 @@ namespace BELVOVEX.Controls.Control
                 currentScale += (e.Scale - 1) * startScale;
 
                 // Prevent inverting
-                currentScale = Math.Max(1, currentScale);
+                currentScale = Math.Max(MIN_SCALE, currentScale);
 
                 // Determine the difference between the center of the content and of the pinch gesture
                 var relativeContentX = (Content.X + xOffset) / Width;
