@@ -34,26 +34,6 @@ namespace Java.IO
     }
 }
 
-namespace Java.Util
-{
-    public enum CalendarField { HourOfDay = 11 }
-
-    public class TimeZone
-    {
-        public static TimeZone Default { get; } = new TimeZone();
-    }
-
-    public class Calendar
-    {
-        DateTime time = DateTime.Now;
-        public static Calendar GetInstance(TimeZone zone) => new Calendar();
-        public void Set(CalendarField field, int value)
-        {
-            if (field == CalendarField.HourOfDay) time = time.Date.AddHours(value);
-        }
-    }
-}
-
 namespace Android.Runtime
 {
     // The namespace BELVOVEX.Droid's usings name; nothing in it is called.
@@ -106,7 +86,6 @@ namespace Android.OS
     public static class SystemClock
     {
         public static long ElapsedRealtime() => Phone.Clock;
-        public static long CurrentThreadTimeMillis() => Phone.Clock;
     }
 }
 
@@ -403,14 +382,6 @@ namespace Android.Support.V4.App
         {
             Phone.Notifications.Add(notification.ContentIntent.Send);
             Phone.Show("notification: " + notification.Title + " | " + notification.Text);
-        }
-    }
-
-    public class NotificationCompat
-    {
-        public class BigTextStyle
-        {
-            public BigTextStyle BigText(string text) => this;
         }
     }
 }

@@ -33,9 +33,6 @@ namespace BELVOVEX.Droid.Override
 
             var notificationManager = NotificationManagerCompat.From(context);
 
-            var style2 = new NotificationCompat.BigTextStyle();
-            style2.BigText(message);
-
             var builder = new Notification.Builder(context).SetContentIntent(resultIntent).SetSmallIcon(Resource.Drawable.ES).SetContentTitle(title)
                 .SetContentText(message).SetWhen(Java.Lang.JavaSystem.CurrentTimeMillis()).SetAutoCancel(true);
 

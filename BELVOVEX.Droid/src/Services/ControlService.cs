@@ -7,7 +7,6 @@ using Android.App;
 using System;
 using Android.Net;
 using System.Net.NetworkInformation;
-using Java.Util;
 using BELVOVEX.Droid.Override;
 using Android.Media;
 using Android.Views;
@@ -112,10 +111,6 @@ namespace BELVOVEX.Droid.Services
             // same newsID again replaces the earlier alarm and its extras.
             PendingIntent contentIntent = PendingIntent.GetBroadcast(Xamarin.Forms.Forms.Context, newsID, notificationIntent, PendingIntentFlags.UpdateCurrent);
             AlarmManager alarmManager = (AlarmManager) Xamarin.Forms.Forms.Context.GetSystemService(Context.AlarmService);
-
-            Calendar updateTime = Calendar.GetInstance(Java.Util.TimeZone.Default);
-            updateTime.Set(CalendarField.HourOfDay, 0);
-            var millis = Android.OS.SystemClock.CurrentThreadTimeMillis() + miliSec;
 
             // Time since boot is not moved by later wall-clock changes, and the wakeup type wakes
             // the device when the alarm is due.

@@ -57,8 +57,7 @@ namespace BELVOVEX.Droid.Services
             try
             {
                 // Only the first line is returned, so "a\nb\n" gives "a". A read failure gives "".
-                string value = File.ReadAllText(filePath).Split(new char[] { '\n' })[0].ToString();
-                return value;
+                return File.ReadAllText(filePath).Split(new char[] { '\n' })[0];
             }
             catch (Exception ex)
             {

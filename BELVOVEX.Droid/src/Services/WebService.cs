@@ -357,8 +357,6 @@ namespace BELVOVEX.Droid.Services
                     {
                         DateTime triggerDate = DateTime.Parse(res.Rows[0]["OUT_NEWS_TRIGGER_DATE"].ToString());
 
-                        string newsType = res.Rows[0]["OUT_NEWS_TYPE"].ToString();
-
                         App.controlService.CallNotification(triggerDate, "ES Advertisement News", res.Rows[0]["OUT_NEWS_CONTENT"].ToString(), newsID, productItemID);
 
                     }
