@@ -6,8 +6,8 @@ using Xunit;
 
 namespace BELVOVEX.Tests
 {
-    /// <summary>The jobs of DESIGN.md, typed on the phone stand-in as a user would.</summary>
-    public class JobTests
+    /// <summary>What a user does in the app, typed on the phone stand-in as a user would.</summary>
+    public class UserTests
     {
         const string LogIn = "type entryEmail member@example.com\ntype entryPassword secret1\ntap Login\n";
 
